@@ -439,7 +439,9 @@ namespace QualeTor
             this.barEditItem1,
             this.barMdiChildrenListItem1,
             this.barButtonItem1,
-            this.biFilter});
+            this.biFilter,
+            this.biReport,
+            this.biUpdate});
             this.barManager.MainMenu = this.menuBar;
             this.barManager.MaxItemId = 20;
             this.barManager.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] {
@@ -465,7 +467,9 @@ namespace QualeTor
             new DevExpress.XtraBars.LinkPersistInfo(this.biImport),
             new DevExpress.XtraBars.LinkPersistInfo(this.biFilter, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.biHolder),
-            new DevExpress.XtraBars.LinkPersistInfo(this.biConfig)});
+            new DevExpress.XtraBars.LinkPersistInfo(this.biReport),
+            new DevExpress.XtraBars.LinkPersistInfo(this.biConfig),
+            new DevExpress.XtraBars.LinkPersistInfo(this.biUpdate)});
             this.toolBar.OptionsBar.AllowQuickCustomization = false;
             this.toolBar.OptionsBar.DisableClose = true;
             this.toolBar.OptionsBar.DisableCustomization = true;

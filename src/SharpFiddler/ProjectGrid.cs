@@ -190,7 +190,7 @@ namespace QualeTor
             Point p = new Point(e.X, e.Y);
 
             GridHitInfo hitMain = this.projectView.CalcHitInfo(p);
-            if (hitMain.HitTest == GridHitTest.RowGroupButton)
+            if (hitMain.HitTest == GridHitTest.RowCell)
             {
                 m_DDType = DDType.DDProject;
             }

@@ -405,7 +405,7 @@ namespace QualeTor
                     {
                         if (drSub["FileType"].ToString() == "*" || sMacth.EndsWith(string.Format(".{0}", drSub["FileType"])))
                         {
-                            result = sMacth.Substring(sMacth.IndexOf(drSub["URL"].ToString())).Replace(drSub["URL"].ToString(), drSub["Path"].ToString()).Replace("/", "\\");
+                            result = sMacth.Substring(sMacth.IndexOf(drSub["URL"].ToString())).Replace(drSub["URL"].ToString(), drSub["Path"].ToString()).Replace('/', Path.DirectorySeparatorChar);
                             rule.Action = result;
                             return rule;
                         }
@@ -424,7 +424,7 @@ namespace QualeTor
                     {
                         if (drSub["FileType"].ToString() == "*" || sMacth.EndsWith(string.Format(".{0}", drSub["FileType"])))
                         {
-                            result = sMacth.Replace(drSub["Path"].ToString(), drSub["URL"].ToString()).Replace("\\", "/");
+                            result = sMacth.Replace(drSub["Path"].ToString(), drSub["URL"].ToString()).Replace(Path.DirectorySeparatorChar, '/');
                             rule.Match = result;
                             return rule;
                         }

@@ -28,7 +28,7 @@ namespace QualeTor
         /// </summary>
         public static void UpdateWillow()
         {
-            string oUFN = Application.StartupPath + "\\Scripts\\willow\\WillowAutoUpdater.exe";
+            string oUFN = Path.Combine(Application.StartupPath, "Scripts", "willow", "WillowAutoUpdater.exe");
             if (File.Exists(oUFN))
             {
                 Process.Start(oUFN);
@@ -83,9 +83,9 @@ namespace QualeTor
                 string temp = "";
                 if (!confOnly)
                 {
-                    if (!path.EndsWith("\\"))
-                        path += "\\";
-                    temp = path + "willow_export_temp\\";
+                    if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                        path += Path.DirectorySeparatorChar;
+                    temp = path + "willow_export_temp" + Path.DirectorySeparatorChar;
                     if (Directory.Exists(temp))
                     {
                         Directory.Delete(temp, true);
@@ -116,7 +116,7 @@ namespace QualeTor
                     }
                     else if (File.Exists(action))
                     {
-                        string dirPath = des.Substring(0, des.LastIndexOf("\\"));
+                        string dirPath = des.Substring(0, des.LastIndexOf(Path.DirectorySeparatorChar));
                         if (!Directory.Exists(dirPath))
                         {
                             Directory.CreateDirectory(dirPath);
@@ -216,7 +216,7 @@ namespace QualeTor
             string pkgName = Path.GetFileNameWithoutExtension(pkg);
             //file
             string localPath = Path.GetDirectoryName(pkg);
-            localPath = Path.Combine(localPath, pkgName) + "\\";
+            localPath = Path.Combine(localPath, pkgName) + Path.DirectorySeparatorChar;
             string confFile;
             if (!confOnly)
             {
@@ -348,7 +348,7 @@ namespace QualeTor
                 {
                     action = ruleList[i]["Action"].ToString();
                     string des = string.Format("{0}{1}", netPath, action.Replace(":", ""));
-                    string dirPath = des.Substring(0, des.LastIndexOf("\\"));
+                    string dirPath = des.Substring(0, des.LastIndexOf(Path.DirectorySeparatorChar));
 
                     if (File.Exists(action))
                     {
@@ -377,7 +377,7 @@ namespace QualeTor
                 {
                     Directory.CreateDirectory(netDataPath);
                 }
-                File.Copy(Config.sDataFile, string.Format("{0}\\data.xml", netDataPath), true);
+                File.Copy(Config.sDataFile, Path.Combine(netDataPath, "data.xml"), true);
             }
             catch (Exception ex)
             {
@@ -418,13 +418,13 @@ namespace QualeTor
         /// <param name="overwrite"></param>
         internal static void Copy(string sourceDirName, string destDirName, bool overwrite)
         {
-            if (!sourceDirName.EndsWith(@"\"))
+            if (!sourceDirName.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                sourceDirName = string.Format("{0}\\", sourceDirName);
+                sourceDirName = string.Format("{0}{1}", sourceDirName, Path.DirectorySeparatorChar);
             }
-            if (!destDirName.EndsWith("\\"))
+            if (!destDirName.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                destDirName = string.Format("{0}\\", destDirName);
+                destDirName = string.Format("{0}{1}", destDirName, Path.DirectorySeparatorChar);
             }
 
             if (Directory.Exists(sourceDirName))
@@ -449,7 +449,7 @@ namespace QualeTor
 
                 foreach (string subSourceDirName in Directory.GetDirectories(sourceDirName))
                 {
-                    Copy(subSourceDirName, destDirName + subSourceDirName.Substring((subSourceDirName.LastIndexOf("\\") + 1)), overwrite);
+                    Copy(subSourceDirName, destDirName + subSourceDirName.Substring((subSourceDirName.LastIndexOf(Path.DirectorySeparatorChar) + 1)), overwrite);
                 }
 
             }

@@ -68,7 +68,12 @@ namespace QualeTor
 
         private static void miNotifyRestore_Click(object sender, EventArgs e)
         {
-
+            Form ui = Fiddler.FiddlerApplication.UI;
+            ui.Show();
+            if (ui.WindowState == FormWindowState.Minimized)
+                ui.WindowState = FormWindowState.Normal;
+            ui.Activate();
+            Fiddler.FiddlerApplication.UI.tabsViews.SelectTab("Willow");
         }
 
         private static void miNotifyClose_Click(object sender, EventArgs e)

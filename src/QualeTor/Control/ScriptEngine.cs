@@ -80,7 +80,18 @@ namespace QualeTor
 
         public bool LoadJS()
         {
-            return false;
+            ClearScript();
+            m_engine = new Microsoft.JScript.Vsa.VsaEngine();
+            m_engine.RootMoniker = string.Format("willow://formatter/{0}", m_scriptCount++);
+            m_engine.Site = m_objVSASite;
+            m_engine.InitNew();
+            m_engine.RootNamespace = "QualeTor.FormatNS";
+            if (_loadJS(m_engine.Items, "Formatter") && m_engine.Compile())
+            {
+                m_engine.Run();
+                Ready = true;
+            }
+            return Ready;
         }
 
         internal void NotifyOfCompilerError(IVsaError e)

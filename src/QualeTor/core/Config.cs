@@ -78,15 +78,15 @@ namespace QualeTor
         {
             sRootKey = @"SOFTWARE\Microsoft\Fiddler2\";
             sRootKey_64 = @"SOFTWARE\Wow6432Node\Microsoft\Fiddler2\";
-            sFiddler = Application.StartupPath + @"\";
-            sUserPath = string.Format(@"{0}\Fiddler2\", GetPath("MyDocs"));
-            sSchemaFile = string.Format(@"{0}Scripts\Willow\schema.xml", sFiddler);
-            sReportFile = string.Format(@"{0}Scripts\Willow\report.xml", sFiddler);
-            sConfigFile = string.Format(@"{0}Scripts\Willow\config.xml", sFiddler);
-            sDataFile = string.Format(@"{0}Scripts\Willow\data.xml", sFiddler);
-            sBackupPath = string.Format(@"{0}Scripts\Willow\Backup\", sFiddler);
-            sFormatterPath = string.Format(@"{0}Scripts\Willow\formatter\", sFiddler);
-            sHolderFile = string.Format(@"{0}Scripts\Willow\holder.json", sFiddler);
+            sFiddler = Application.StartupPath + Path.DirectorySeparatorChar;
+            sUserPath = Path.Combine(GetPath("MyDocs"), "Fiddler2") + Path.DirectorySeparatorChar;
+            sSchemaFile = Path.Combine(sFiddler, "Scripts", "Willow", "schema.xml");
+            sReportFile = Path.Combine(sFiddler, "Scripts", "Willow", "report.xml");
+            sConfigFile = Path.Combine(sFiddler, "Scripts", "Willow", "config.xml");
+            sDataFile = Path.Combine(sFiddler, "Scripts", "Willow", "data.xml");
+            sBackupPath = Path.Combine(sFiddler, "Scripts", "Willow", "Backup") + Path.DirectorySeparatorChar;
+            sFormatterPath = Path.Combine(sFiddler, "Scripts", "Willow", "formatter") + Path.DirectorySeparatorChar;
+            sHolderFile = Path.Combine(sFiddler, "Scripts", "Willow", "holder.json");
             sDefXmlPath = string.Format(@"{0}AutoResponder.xml", sUserPath);
             
             sLocalUserName = Environment.MachineName.ToLower();
@@ -142,19 +142,19 @@ namespace QualeTor
                 case "Responses":
                     return String.Format(@"{0}Responses", sUserPath);
                 case "AutoFiddlers_Machine":
-                    return String.Format(@"{0}\Scripts\", Path.GetDirectoryName(Application.ExecutablePath));
+                    return Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Scripts") + Path.DirectorySeparatorChar;
                 case "NetPath":
                     string name=DataHandle.GetValueByName("NetPath");
-                    if (name != string.Empty && !name.EndsWith("\\"))
-                        name=string.Format(@"{0}\", name);
+                    if (name != string.Empty && !name.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                        name=string.Format(@"{0}{1}", name, Path.DirectorySeparatorChar);
                     return name;
                 case "TempPath":
                     string tname=DataHandle.GetValueByName("TempPath");
                     if (tname == string.Empty)
-                        tname=string.Format(@"{0}Willow\Temp\", sUserPath);
+                        tname=Path.Combine(sUserPath, "Willow", "Temp") + Path.DirectorySeparatorChar;
 
-                    if (tname != string.Empty && !tname.EndsWith("\\"))
-                        tname=string.Format(@"{0}\", tname);
+                    if (tname != string.Empty && !tname.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                        tname=string.Format(@"{0}{1}", tname, Path.DirectorySeparatorChar);
                     return tname;
             }
             return string.Empty;

@@ -8,6 +8,9 @@ namespace QualeTor
 	{
 		internal static void InitMenu(Menu.MenuItemCollection menuItems)
 		{
+			MenuItem mainItem = GetToolBarItem("Main");
+			mainItem.MenuItems.Add(GetToolBarItem("Willow"));
+			menuItems.Add(mainItem);
 		}
         internal static MenuItem GetToolBarItem(string name)
         {

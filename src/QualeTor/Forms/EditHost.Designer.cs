@@ -1,0 +1,98 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace QualeTor
+{
+    partial class EditHost
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.lblIP = new Label();
+            this.txtIP = new TextBox();
+            this.lblName = new Label();
+            this.txtName = new TextBox();
+            this.btnOK = new Button();
+            this.btnCancel = new Button();
+            this.SuspendLayout();
+            // lblIP
+            this.lblIP.AutoSize = true;
+            this.lblIP.Location = new Point(12, 15);
+            this.lblIP.Name = "lblIP";
+            this.lblIP.Text = "IP:";
+            // txtIP
+            this.txtIP.Location = new Point(64, 12);
+            this.txtIP.Name = "txtIP";
+            this.txtIP.Size = new Size(284, 20);
+            this.txtIP.TabIndex = 1;
+            // lblName
+            this.lblName.AutoSize = true;
+            this.lblName.Location = new Point(12, 41);
+            this.lblName.Name = "lblName";
+            this.lblName.Text = "Hosts:";
+            // txtName
+            this.txtName.Location = new Point(64, 38);
+            this.txtName.Name = "txtName";
+            this.txtName.Size = new Size(284, 20);
+            this.txtName.TabIndex = 3;
+            // btnOK
+            this.btnOK.DialogResult = DialogResult.OK;
+            this.btnOK.Location = new Point(192, 72);
+            this.btnOK.Name = "btnOK";
+            this.btnOK.Size = new Size(75, 23);
+            this.btnOK.TabIndex = 4;
+            this.btnOK.Text = "OK";
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
+            // btnCancel
+            this.btnCancel.DialogResult = DialogResult.Cancel;
+            this.btnCancel.Location = new Point(273, 72);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new Size(75, 23);
+            this.btnCancel.TabIndex = 5;
+            this.btnCancel.Text = "Cancel";
+            // EditHost
+            this.AcceptButton = this.btnOK;
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new Size(360, 107);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.btnOK);
+            this.Controls.Add(this.txtName);
+            this.Controls.Add(this.lblName);
+            this.Controls.Add(this.txtIP);
+            this.Controls.Add(this.lblIP);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "EditHost";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "Edit Host";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private Label lblIP;
+        private TextBox txtIP;
+        private Label lblName;
+        private TextBox txtName;
+        private Button btnOK;
+        private Button btnCancel;
+    }
+}

@@ -1,0 +1,8 @@
+namespace QualeTor
+{
+    internal class RuleData
+    {
+        public string Match { get; set; }
+        public string Action { get; set; }
+    }
+}

@@ -1,0 +1,288 @@
+// Test helpers: the Fiddler stand-in started once on its own UI thread, with Willow loaded from the
+// test folder as the host loads extensions, its proxy on a free port of 127.0.0.1, and dialogs answered.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.ExceptionServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Fiddler;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace QualeTor.Tests
+{
+    static class Host
+    {
+        public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
+        public static readonly string WillowDir = Path.Combine(Dir, "Scripts", "Willow");
+        public static readonly string Work = Path.Combine(Dir, "work");
+        public static int Port;
+        public static Willow Willow;
+        static readonly List<KeyValuePair<Type, Action<Form>>> answers = new List<KeyValuePair<Type, Action<Form>>>();
+        public static readonly List<string> Unexpected = new List<string>();
+
+        static Host()
+        {
+            Directory.CreateDirectory(WillowDir);
+            File.WriteAllText(Path.Combine(WillowDir, "config.xml"), "<Willow><Other><Name>TempPath</Name><Value>" + Path.Combine(Dir, "temp") + "</Value></Other></Willow>");
+            File.WriteAllText(Path.Combine(WillowDir, "data.xml"), "<Willow><dsProject><LastSave /></dsProject></Willow>");
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread t = new Thread(() =>
+            {
+                FiddlerApplication.UI = new frmViewer();
+                FiddlerApplication.LoadExtensions(Dir);
+                Willow = FiddlerApplication.Extensions.OfType<Willow>().Single();
+                FiddlerApplication.UI.Show();
+                FiddlerApplication.Startup(0);
+                Port = FiddlerApplication.ListenPort;
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (o, e) => AnswerDialogs();
+                timer.Start();
+                Application.Idle += (o, e) => ready.Set();
+                Application.Run(FiddlerApplication.UI);
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
+            t.Start();
+            ready.WaitOne();
+        }
+
+        public static frmViewer UI
+        {
+            get { return FiddlerApplication.UI; }
+        }
+
+        public static DataSet Data
+        {
+            get { return DataHandle.DataDS; }
+        }
+
+        // Runs on the UI thread, then lets it paint.
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            UI.Invoke((MethodInvoker)delegate
+            {
+                try
+                {
+                    action();
+                    Application.DoEvents();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static T Run<T>(Func<T> func)
+        {
+            T result = default(T);
+            Run(() => { result = func(); });
+            return result;
+        }
+
+        // The next dialog of type T that opens is filled in by the action (which closes it).
+        public static void Answer<T>(Action<T> fill) where T : Form
+        {
+            lock (answers)
+                answers.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => fill((T)f)));
+        }
+
+        static void AnswerDialogs()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (form == UI || !form.Visible || !form.Modal)
+                    continue;
+                Action<Form> fill = null;
+                lock (answers)
+                {
+                    int i = answers.FindIndex(a => a.Key.IsInstanceOfType(form));
+                    if (i >= 0)
+                    {
+                        fill = answers[i].Value;
+                        answers.RemoveAt(i);
+                    }
+                }
+                if (fill != null)
+                {
+                    fill(form);
+                }
+                else
+                {
+                    Unexpected.Add(form.GetType().Name + ": " + form.Text + " " + string.Join(" ", Controls(form).Select(c => c.Text)));
+                    form.Close();
+                }
+            }
+        }
+
+        public static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in Controls(c))
+                    yield return child;
+            }
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)Controls(parent).First(c => c.Name == name);
+        }
+
+        // A fresh state: no projects, Willow enabled, no filter, no dialogs on row adds.
+        public static void Reset()
+        {
+            Run(() =>
+            {
+                KeyControl.NeedChangedEvent = false;
+                DataHandle.IsLocal = true;
+                SessionControl.IsEnabledWillow = true;
+                SessionControl.IsAutoFormat = false;
+                Filter.Reset();
+                Filter.Enable = false;
+                WillowData.holders = null;
+                foreach (DataRow dr in Data.Tables["Project"].Select())
+                    dr.Delete();
+                Data.AcceptChanges();
+            });
+            Unexpected.Clear();
+            if (Directory.Exists(Work))
+                Directory.Delete(Work, true);
+            Directory.CreateDirectory(Work);
+        }
+
+        public static DataRow AddProject(string name, bool enabled = true)
+        {
+            return Run(() =>
+            {
+                DataTable t = Data.Tables["Project"];
+                DataRow dr = t.NewRow();
+                dr["dsProject_Id"] = Data.Tables["dsProject"].Rows[0]["dsProject_Id"];
+                dr["Name"] = name;
+                dr["Enabled"] = enabled;
+                t.Rows.Add(dr);
+                return dr;
+            });
+        }
+
+        // Adds a row to ResponseRule, OverrideHost or Extension of the project: column, value pairs.
+        public static DataRow Add(DataRow project, string table, params object[] values)
+        {
+            return Run(() =>
+            {
+                DataTable t = Data.Tables[table];
+                DataRow dr = t.NewRow();
+                dr["Project_Id"] = project["Project_Id"];
+                dr["Enabled"] = true;
+                for (int i = 0; i < values.Length; i += 2)
+                    dr[(string)values[i]] = values[i + 1];
+                t.Rows.Add(dr);
+                return dr;
+            });
+        }
+
+        public static string WriteFile(string name, string text)
+        {
+            string path = Path.Combine(Work, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        // A request through the host's proxy: status code and body.
+        public static Tuple<int, string> Get(string url, params string[] headers)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Proxy = new WebProxy("127.0.0.1", Port);
+            request.Timeout = 20000;
+            foreach (string h in headers)
+                request.Headers.Add(h);
+            HttpWebResponse response;
+            try
+            {
+                response = (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                response = (HttpWebResponse)ex.Response;
+            }
+            using (response)
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                return Tuple.Create((int)response.StatusCode, reader.ReadToEnd());
+        }
+
+        // The session the host recorded last for this URL.
+        public static Session Session(string url)
+        {
+            return UI.GetAllSessions().Last(s => s.fullUrl == url);
+        }
+
+        // The listed session's row in the session list (null when not listed).
+        public static ListViewItem Row(Session s)
+        {
+            return Run(() => UI.lvSessions.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Tag == s));
+        }
+    }
+
+    // A small origin server on 127.0.0.1: answers "origin:<path>" and echoes request headers as X-Echo-*.
+    sealed class Origin : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        public readonly int Port;
+
+        public Origin()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", Port));
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public string Url(string path)
+        {
+            return string.Format("http://127.0.0.1:{0}{1}", Port, path);
+        }
+
+        void Serve()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext c;
+                try
+                {
+                    c = listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                byte[] body = Encoding.UTF8.GetBytes("origin:" + c.Request.Url.AbsolutePath);
+                foreach (string key in c.Request.Headers.AllKeys)
+                    c.Response.AddHeader("X-Echo-" + key, c.Request.Headers[key]);
+                c.Response.ContentType = c.Request.Url.AbsolutePath.EndsWith(".js") ? "application/javascript" : "text/plain";
+                c.Response.OutputStream.Write(body, 0, body.Length);
+                c.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
+    }
+}
