@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
@@ -15,6 +16,7 @@ using Fiddler;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: AssemblyFixture(typeof(QualeTor.Tests.HostClose))]
 
 namespace QualeTor.Tests
 {
@@ -27,31 +29,45 @@ namespace QualeTor.Tests
         public static Willow Willow;
         static readonly List<KeyValuePair<Type, Action<Form>>> answers = new List<KeyValuePair<Type, Action<Form>>>();
         public static readonly List<string> Unexpected = new List<string>();
+        static Thread thread;
 
         static Host()
         {
             Directory.CreateDirectory(WillowDir);
             File.WriteAllText(Path.Combine(WillowDir, "config.xml"), "<Willow><Other><Name>TempPath</Name><Value>" + Path.Combine(Dir, "temp") + "</Value></Other></Willow>");
             File.WriteAllText(Path.Combine(WillowDir, "data.xml"), "<Willow><dsProject><LastSave /></dsProject></Willow>");
+            // the UI thread must not touch Host's statics before this constructor ends
+            string dir = Dir;
             ManualResetEvent ready = new ManualResetEvent(false);
-            Thread t = new Thread(() =>
+            thread = new Thread(() =>
             {
                 FiddlerApplication.UI = new frmViewer();
-                FiddlerApplication.LoadExtensions(Dir);
-                Willow = FiddlerApplication.Extensions.OfType<Willow>().Single();
+                FiddlerApplication.LoadExtensions(dir);
                 FiddlerApplication.UI.Show();
                 FiddlerApplication.Startup(0);
-                Port = FiddlerApplication.ListenPort;
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (o, e) => AnswerDialogs();
                 timer.Start();
                 Application.Idle += (o, e) => ready.Set();
                 Application.Run(FiddlerApplication.UI);
             });
-            t.SetApartmentState(ApartmentState.STA);
-            t.IsBackground = true;
-            t.Start();
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
             ready.WaitOne();
+            Willow = FiddlerApplication.Extensions.OfType<Willow>().Single();
+            Port = FiddlerApplication.ListenPort;
+        }
+
+        // Closes the host window on its thread, so that no control is left to a finalizer.
+        public static void Close()
+        {
+            UI.Invoke((MethodInvoker)delegate
+            {
+                FiddlerApplication.Shutdown();
+                UI.Close();
+            });
+            thread.Join();
         }
 
         public static frmViewer UI
@@ -120,10 +136,64 @@ namespace QualeTor.Tests
                 }
                 else
                 {
-                    Unexpected.Add(form.GetType().Name + ": " + form.Text + " " + string.Join(" ", Controls(form).Select(c => c.Text)));
+                    Unexpected.Add(Text(form));
                     form.Close();
                 }
             }
+        }
+
+        // A dialog's caption and texts (a message box paints its message: read it from the form).
+        public static string Text(Form form)
+        {
+            object message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
+            return form.Text + ": " + message + string.Join(" ", Controls(form).Select(c => c.Text));
+        }
+
+        // The next common dialog (folder or file picker) answers OK with this path.
+        public static void AnswerPath(string path)
+        {
+            Answer<Form>(form =>
+            {
+                object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                FolderBrowserDialog folder = dialog as FolderBrowserDialog;
+                if (folder != null)
+                    folder.SelectedPath = path;
+                else
+                    ((FileDialog)dialog).FileName = path;
+                form.DialogResult = DialogResult.OK;
+            });
+        }
+
+        public static void Click(Form form, string button)
+        {
+            Find<Button>(form, button).PerformClick();
+        }
+
+        public static ProjectGrid Grid
+        {
+            get { return (ProjectGrid)UI.tabsViews.TabPages["Willow"].Controls[0]; }
+        }
+
+        // A toolbar item of the Willow tab, found by its caption.
+        public static ToolStripItem Tool(string caption)
+        {
+            return Controls(Grid).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == caption);
+        }
+
+        public static void ClickMenu(System.Windows.Forms.Menu menu, string text)
+        {
+            Run(() => menu.MenuItems.Cast<MenuItem>().First(m => m.Text == text).PerformClick());
+        }
+
+        public static void Key(Keys keys)
+        {
+            Run(() => KeyControl.HandleKeyDown(new KeyEventArgs(keys)));
+        }
+
+        // Raises a protected Control event method (OnMouseDown, OnDragDrop...) as the window system would.
+        public static void Raise(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
         }
 
         public static IEnumerable<Control> Controls(Control parent)
@@ -205,7 +275,7 @@ namespace QualeTor.Tests
         public static Tuple<int, string> Get(string url, params string[] headers)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            request.Proxy = new WebProxy("127.0.0.1", Port);
+            request.Proxy = new ThroughHost();
             request.Timeout = 20000;
             foreach (string h in headers)
                 request.Headers.Add(h);
@@ -229,10 +299,40 @@ namespace QualeTor.Tests
             return UI.GetAllSessions().Last(s => s.fullUrl == url);
         }
 
+        // The ServerIP cell of the session's row.
+        public static string ServerIP(Session s)
+        {
+            return Run(() => Row(s).SubItems[UI.lvSessions.Columns.Cast<ColumnHeader>().Single(c => c.Text == "ServerIP").Index].Text);
+        }
+
         // The listed session's row in the session list (null when not listed).
         public static ListViewItem Row(Session s)
         {
             return Run(() => UI.lvSessions.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Tag == s));
+        }
+    }
+
+    // The host's proxy for every address, loopback included.
+    sealed class ThroughHost : IWebProxy
+    {
+        public ICredentials Credentials { get; set; }
+
+        public Uri GetProxy(Uri destination)
+        {
+            return new Uri("http://127.0.0.1:" + Host.Port);
+        }
+
+        public bool IsBypassed(Uri host)
+        {
+            return false;
+        }
+    }
+
+    public sealed class HostClose : IDisposable
+    {
+        public void Dispose()
+        {
+            Host.Close();
         }
     }
 
@@ -248,7 +348,7 @@ namespace QualeTor.Tests
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", Port));
+            listener.Prefixes.Add(string.Format("http://*:{0}/", Port));
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
         }
