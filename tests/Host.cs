@@ -277,6 +277,7 @@ namespace QualeTor.Tests
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
             request.Proxy = new ThroughHost();
             request.Timeout = 20000;
+            request.KeepAlive = false;
             foreach (string h in headers)
                 request.Headers.Add(h);
             HttpWebResponse response;
