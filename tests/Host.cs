@@ -33,6 +33,8 @@ namespace QualeTor.Tests
 
         static Host()
         {
+            // Windows Explorer's stand-in, as the README's start command puts it on PATH
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(Dir, "..", "..", "stubs", "bin")) + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Directory.CreateDirectory(WillowDir);
             File.WriteAllText(Path.Combine(WillowDir, "config.xml"), "<Willow><Other><Name>TempPath</Name><Value>" + Path.Combine(Dir, "temp") + "</Value></Other></Willow>");
             File.WriteAllText(Path.Combine(WillowDir, "data.xml"), "<Willow><dsProject><LastSave /></dsProject></Willow>");
@@ -145,7 +147,7 @@ namespace QualeTor.Tests
         // A dialog's caption and texts (a message box paints its message: read it from the form).
         public static string Text(Form form)
         {
-            object message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
+            object message = form.GetType().Name == "MessageBoxForm" ? Field(form, form.GetType(), "msgbox_text") : null;
             return form.Text + ": " + message + string.Join(" ", Controls(form).Select(c => c.Text));
         }
 
@@ -154,14 +156,23 @@ namespace QualeTor.Tests
         {
             Answer<Form>(form =>
             {
-                object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                object dialog = Field(form, form.GetType(), "owner");
                 FolderBrowserDialog folder = dialog as FolderBrowserDialog;
                 if (folder != null)
+                {
                     folder.SelectedPath = path;
-                else
-                    ((FileDialog)dialog).FileName = path;
-                form.DialogResult = DialogResult.OK;
+                    form.DialogResult = DialogResult.OK;
+                    return;
+                }
+                ((ComboBox)Field(dialog, typeof(FileDialog), "fileNameComboBox")).Text = path;
+                ((Button)Field(dialog, typeof(FileDialog), "openSaveButton")).PerformClick();
             });
+        }
+
+        // A private field of Mono's WinForms, as its dialogs keep their parts.
+        static object Field(object owner, Type declaring, string name)
+        {
+            return declaring.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public static void Click(Form form, string button)

@@ -29,7 +29,7 @@ namespace QualeTor.Tests
             Assert.Equal(502, Host.Get(Site + "/exact?more").Item1);
             Session s = Host.Session(Site + "/r42.js");
             Assert.Equal(Path.Combine(Host.Work, "b.js"), s["x-repliedwithfile"]);
-            Assert.Equal("PaleTurquoise", s["ui-backcolor"]);
+            Assert.Equal(DataHandle.DRRuleSession["BackColor"], s["ui-backcolor"]);
         }
 
         [Fact]
@@ -128,7 +128,7 @@ namespace QualeTor.Tests
                 Assert.Equal("origin:/over", Host.Get(url).Item2);
                 Session s = Host.Session(url);
                 Assert.Equal("127.0.0.1:" + origin.Port, s["x-overrideHost"]);
-                Assert.Equal("LightGreen", s["ui-backcolor"]);
+                Assert.Equal(DataHandle.DRHostSession["BackColor"], s["ui-backcolor"]);
                 Assert.Equal("127.0.0.1", Host.ServerIP(s));
             }
         }
@@ -145,7 +145,7 @@ namespace QualeTor.Tests
                 Assert.Equal("one", s.oResponse["X-Echo-X-Test"]);
                 Assert.Equal("two", s.oResponse["X-Reply"]);
                 Assert.Equal("1", s["request-trickle-delay"]);
-                Assert.Equal("Cyan", s["ui-backcolor"]);
+                Assert.Equal(DataHandle.DRExtenSession["BackColor"], s["ui-backcolor"]);
             }
         }
 

@@ -298,6 +298,7 @@ namespace QualeTor
 
         internal void RefreshData()
         {
+            m_ds = DataHandle.DataDS;
             DataHandle.GetCheckedData();
             if (MyWillow != null)
             {
