@@ -229,6 +229,7 @@ namespace QualeTor.Tests
             {
                 KeyControl.NeedChangedEvent = false;
                 DataHandle.IsLocal = true;
+                DataHandle.CurUserName = DataHandle.DefUserName;
                 SessionControl.IsEnabledWillow = true;
                 SessionControl.IsAutoFormat = false;
                 Filter.Reset();
