@@ -5,7 +5,7 @@ package QualeTor.FormatNS
 {
     class Formatter
     {
-        // 按大括号和分号重新缩进，字符串与注释原样保留
+        // 按大括号和分号重新缩进，字符串原样保留
         static function Format(source : String) : String
         {
             var sb : StringBuilder = new StringBuilder();
