@@ -48,7 +48,7 @@ namespace QualeTor.Tests
                 FiddlerApplication.UI.Show();
                 FiddlerApplication.Startup(0);
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (o, e) => AnswerDialogs();
+                timer.Tick += (o, e) => { if (ready.WaitOne(0)) AnswerDialogs(); };
                 timer.Start();
                 Application.Idle += (o, e) => ready.Set();
                 Application.Run(FiddlerApplication.UI);
