@@ -67,6 +67,11 @@ namespace Microsoft.Vsa
         string SourceText { get; set; }
     }
 
+    public interface IVsaReferenceItem : IVsaItem
+    {
+        string AssemblyName { get; set; }
+    }
+
     public interface IVsaItems
     {
         IVsaItem CreateItem(string name, VsaItemType itemType, VsaItemFlag itemFlag);
@@ -115,7 +120,7 @@ namespace Microsoft.JScript.Vsa
 
         public IVsaItem CreateItem(string name, VsaItemType itemType, VsaItemFlag itemFlag)
         {
-            CodeItem item = new CodeItem(name);
+            IVsaItem item = itemType == VsaItemType.Reference ? (IVsaItem)new ReferenceItem(name) : new CodeItem(name);
             m_items.Add(item);
             return item;
         }
@@ -147,6 +152,17 @@ namespace Microsoft.JScript.Vsa
 
             public string Name { get; private set; }
             public string SourceText { get; set; }
+        }
+
+        private class ReferenceItem : IVsaReferenceItem
+        {
+            public ReferenceItem(string name)
+            {
+                Name = name;
+            }
+
+            public string Name { get; private set; }
+            public string AssemblyName { get; set; }
         }
     }
 }

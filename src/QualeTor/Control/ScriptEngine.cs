@@ -86,6 +86,8 @@ namespace QualeTor
             m_engine.Site = m_objVSASite;
             m_engine.InitNew();
             m_engine.RootNamespace = "QualeTor.FormatNS";
+            IVsaReferenceItem refItem = (IVsaReferenceItem)m_engine.Items.CreateItem("mscorlib", VsaItemType.Reference, 0);
+            refItem.AssemblyName = "mscorlib.dll";
             if (_loadJS(m_engine.Items, "Formatter") && m_engine.Compile())
             {
                 m_engine.Run();
