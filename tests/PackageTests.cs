@@ -151,6 +151,17 @@ namespace QualeTor.Tests
         }
 
         [Fact]
+        public void LoadPutsTheUpdatersNewCopyInPlaceBesideWillowsFiles()
+        {
+            string updater = Path.Combine(Host.WillowDir, "WillowAutoUpdater.exe");
+            File.WriteAllText(updater, "old");
+            File.WriteAllText(updater + "bak", "new");
+            Host.Run(() => typeof(Willow).GetMethod("checkUpdaterBak", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Host.Willow, null));
+            Assert.Equal("new", File.ReadAllText(updater));
+            Assert.False(File.Exists(updater + "bak"));
+        }
+
+        [Fact]
         public void UnloadSavesDataAndConfigWithABackup()
         {
             Host.Reset();

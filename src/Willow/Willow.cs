@@ -77,14 +77,14 @@ namespace QualeTor
 
         private void checkUpdaterBak()
         {
-            string oldFileName = Path.Combine(Application.StartupPath, "Scripts", "willow", "WillowAutoUpdater.exebak");
+            string oldFileName = Path.Combine(Application.StartupPath, "Scripts", "Willow", "WillowAutoUpdater.exebak");
             if (!File.Exists(oldFileName))
             {
                 return;
             }
             try
             {
-                System.IO.File.Replace(oldFileName, Path.Combine(Application.StartupPath, "Scripts", "willow", "WillowAutoUpdater.exe"), Path.Combine(Application.StartupPath, "Scripts", "willow", "WillowAutoUpdater.exe_"));
+                System.IO.File.Replace(oldFileName, Path.Combine(Application.StartupPath, "Scripts", "Willow", "WillowAutoUpdater.exe"), Path.Combine(Application.StartupPath, "Scripts", "Willow", "WillowAutoUpdater.exe_"));
             }
             catch (Exception)
             {

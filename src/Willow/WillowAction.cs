@@ -28,7 +28,7 @@ namespace QualeTor
         /// </summary>
         public static void UpdateWillow()
         {
-            string oUFN = Path.Combine(Application.StartupPath, "Scripts", "willow", "WillowAutoUpdater.exe");
+            string oUFN = Path.Combine(Application.StartupPath, "Scripts", "Willow", "WillowAutoUpdater.exe");
             if (File.Exists(oUFN))
             {
                 Process.Start(oUFN);
