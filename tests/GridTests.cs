@@ -140,6 +140,11 @@ namespace QualeTor.Tests
             Point target = Host.Run(() => Control.PointToScreen(At(rules, Handle(rules, first))));
             Host.Run(() => Host.Raise(Control, "OnDragDrop", new DragEventArgs(new DataObject(rules.GetRow(Handle(rules, second))), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move)));
             Assert.Equal(new[] { first, second }, Rows(p, "ResponseRule"));
+
+            // loading numbers the orders 1, 2, ... again, the last row too
+            Host.Run(() => { first["Order"] = 5; second["Order"] = 9; });
+            Host.Run(() => typeof(ProjectGrid).GetMethod("InitData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Host.Grid, null));
+            Assert.Equal(new object[] { 1, 2 }, Rows(p, "ResponseRule").Select(r => r["Order"]));
         }
 
         // A point (grid control coordinates) on a row of the view.

@@ -137,6 +137,14 @@ namespace QualeTor.Tests
                 Assert.Null(secret["ui-hide"]);
                 Assert.NotNull(open["ui-hide"]);
 
+                // a doubled or trailing space between URL terms is no term that matches every URL
+                Filter.Reset();
+                Filter.And = FilterAnd.OR;
+                Filter.Url = "nothere  elsewhere ";
+                Session unlisted = Answered(200, "text/plain", "open");
+                Filter.DoFilter(unlisted);
+                Assert.Null(unlisted["ui-hide"]);
+
                 Filter.Enable = false;
                 Session off = Answered(200, "text/plain", "open");
                 Filter.DoFilter(off);

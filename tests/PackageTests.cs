@@ -79,6 +79,11 @@ namespace QualeTor.Tests
             Host.Run(() => WillowAction.ImportProject(pkg));
             Assert.Contains(Host.Unexpected, t => t.Contains("Package is broken!"));
             Assert.Empty(Host.Data.Tables["Project"].Select());
+
+            // a config that fails to read leaves new rows opening their edit dialogs again
+            Host.Run(() => { KeyControl.NeedChangedEvent = true; });
+            Host.Run(() => WillowAction.ImportProject(Host.WriteFile("broken.wcnf", "{ not json")));
+            Assert.True(KeyControl.NeedChangedEvent);
         }
 
         [Fact]
@@ -122,6 +127,11 @@ namespace QualeTor.Tests
             Assert.Equal("mine", Host.Get("http://willow.test/shared").Item2);
             Tool("Clear");
             Assert.False(Directory.Exists(mine));
+
+            // a copy that fails says so to its caller
+            string blocked = Host.WriteFile("blocked", "a file, not a folder");
+            Host.Run(() => { Config.SaveValue("NetPath", blocked); UserData.InitPath(); });
+            Assert.False(Host.Run(() => WillowAction.CopyLocalToNet()));
             Host.Run(() => { Config.SaveValue("NetPath", ""); UserData.InitPath(); });
         }
 

@@ -130,7 +130,7 @@ namespace QualeTor
                 if (tbl.Columns.Contains(sOrder))
                 {
                     DataRow[] rows = tbl.Select(null, "Order ASC");
-                    for (int i = 0; i < rows.Length - 1; i++)
+                    for (int i = 0; i < rows.Length; i++)
                         rows[i][sOrder] = i + 1;
                 }
             }
@@ -275,7 +275,7 @@ namespace QualeTor
             }
             else if (m_DDType == DDType.DDExten)
             {
-                gridViewMenu = new CustomMenu(this.hostView, m_DDType);
+                gridViewMenu = new CustomMenu(this.extenView, m_DDType);
                 gridViewMenu.Init(hitInfo);
                 gridViewMenu.Show(hitInfo.HitPoint);
             }
@@ -725,6 +725,7 @@ namespace QualeTor
         {
             frmReport frReport = new frmReport();
             frReport.ShowDialog();
+            frReport.Dispose();
         }
 
         private void biCheckEdit_CheckedChanged(object sender, EventArgs e)
@@ -740,6 +741,7 @@ namespace QualeTor
         {
             frmFilter frFilter = new frmFilter();
             frFilter.ShowDialog();
+            frFilter.Dispose();
         }
 
         private void extenView_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)

@@ -244,14 +244,15 @@ namespace QualeTor
             {
                 confFile = pkg;
             }
+            bool evtEnabled = KeyControl.NeedChangedEvent;
+            DataRow drProj = null;
             try
             {
-                bool evtEnabled = KeyControl.NeedChangedEvent;
                 KeyControl.NeedChangedEvent = false;
                 DataSet ds = DataHandle.DataDS;
                 //new project
                 DataTable project = ds.Tables["Project"];
-                DataRow drProj = project.NewRow();
+                drProj = project.NewRow();
                 project.Rows.Add(drProj);
                 drProj["dsProject_Id"] = ds.Tables["dsProject"].Rows[0]["dsProject_Id"];
                 drProj["Enabled"] = true;
@@ -311,11 +312,16 @@ namespace QualeTor
 
                 }
                 KeyControl.GridControl.MainView.RefreshData();
-                KeyControl.NeedChangedEvent = evtEnabled;
             }
             catch (Exception ex)
             {
+                if (drProj != null && drProj.RowState != DataRowState.Detached)
+                    drProj.Delete();
                 YUExceptionHandler.HandlerErr(ex);
+            }
+            finally
+            {
+                KeyControl.NeedChangedEvent = evtEnabled;
             }
         }
 
@@ -382,6 +388,7 @@ namespace QualeTor
             catch (Exception ex)
             {
                 YUExceptionHandler.HandlerErr(ex);
+                return false;
             }
             return true;
         }

@@ -84,7 +84,7 @@ namespace QualeTor
             if (m_url != string.Empty)
             {
                 StringComparison strCmp = StringComparison.OrdinalIgnoreCase;
-                string[] urls = m_url.Split(' ');
+                string[] urls = m_url.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string url in urls)
                 {
                     match = oSession.fullUrl.IndexOf(url, strCmp) > -1;

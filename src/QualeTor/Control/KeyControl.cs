@@ -502,6 +502,7 @@ namespace QualeTor
             int[] indexes = view.GetSelectedRows();
             if (view.DetailLevel == 0)
             {
+                m_CopyList.Clear();
                 DataRow oldRow, newRow;
                 for (int i = 0; i < indexes.Length; i++)
                 {

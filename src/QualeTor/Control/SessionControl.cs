@@ -17,6 +17,7 @@ namespace QualeTor
         private static bool m_IsEnabledWillow = true;
         private static bool m_IsAutoFormat = false;
         private static ScriptEngine m_ScriptEngine = null;
+        private static readonly object m_ScriptLock = new object();
         private static Regex m_StateAction = new Regex(@"^\*(\d{3})(?:-SESSION_(\d+))?");
 
         public static bool IsEnabledWillow
@@ -281,10 +282,13 @@ namespace QualeTor
         /// </summary>
         internal static bool MakeSessionPretty(Session oSession)
         {
-            if (m_ScriptEngine == null)
+            lock (m_ScriptLock)
             {
-                m_ScriptEngine = new ScriptEngine();
-                m_ScriptEngine.LoadJS();
+                if (m_ScriptEngine == null)
+                {
+                    m_ScriptEngine = new ScriptEngine();
+                    m_ScriptEngine.LoadJS();
+                }
             }
             oSession.utilDecodeResponse();
             string result;

@@ -119,6 +119,7 @@ namespace QualeTor
                     }
                     else
                     {
+                        if (regfid != null) regfid.Close();
                         regfid = Registry.LocalMachine.OpenSubKey(sRootKey_64);
                         if ((regfid != null) && (regfid.GetValue("InstallPath") != null))
                         {
@@ -127,6 +128,7 @@ namespace QualeTor
                         }
                         else
                         {
+                            if (regfid != null) regfid.Close();
                             MessageBox.Show("Failed to retrieve path to your Fiddler folder.\nDefaulting to C:\\\n");
                         }
                     }
@@ -141,6 +143,8 @@ namespace QualeTor
                     return String.Format(@"{0}ResponseTemplates", sFiddler);
                 case "Responses":
                     return String.Format(@"{0}Responses", sUserPath);
+                case "Data":
+                    return Path.GetDirectoryName(sDataFile);
                 case "AutoFiddlers_Machine":
                     return Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Scripts") + Path.DirectorySeparatorChar;
                 case "NetPath":

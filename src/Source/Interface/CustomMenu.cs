@@ -84,8 +84,9 @@ namespace QualeTor
         {
             this.ddType = ddType;
             // create menu items
-            Bitmap bmpAbout = (Config.GetResourceByName("Tree") as Icon).ToBitmap();
-            bmpAbout = new Bitmap(bmpAbout, 16, 16);
+            Bitmap bmpIcon = (Config.GetResourceByName("Tree") as Icon).ToBitmap();
+            Bitmap bmpAbout = new Bitmap(bmpIcon, 16, 16);
+            bmpIcon.Dispose();
 
             menuPromote = CreateMenuItem(strPromote, Config.GetResourceByName("up") as Image, MenuActionType.PromoteItem.ToString(), false, true);
             menuDemote = CreateMenuItem(strDemote, Config.GetResourceByName("down") as Image, MenuActionType.DemoteItem.ToString(), false);
