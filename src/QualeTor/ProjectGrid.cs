@@ -293,7 +293,7 @@ namespace QualeTor
             gridControl1.FocusedView.PostEditor();
             gridControl1.FocusedView.UpdateCurrentRow();
 
-            DataHandle.SaveXml2();
+            DataHandle.SaveXmlIfLocal();
         }
 
         internal void RefreshData()

@@ -245,7 +245,7 @@ namespace QualeTor
             m_projectGrid.RefreshData();
         }
 
-        internal static void SaveXml2()
+        internal static void SaveXmlIfLocal()
         {
             if (IsLocal)
                 SaveXml();
@@ -387,7 +387,7 @@ namespace QualeTor
                 m_drAddURL = dt.Select("Type = 'url' or Type = '*'");
             }
         }
-        internal static RuleData GetAddRuleData(AddRuleType type, string sMacth)
+        internal static RuleData GetAddRuleData(AddRuleType type, string sMatch)
         {
             DataRow[] dr = null;
             DataRow drSub = null;
@@ -401,11 +401,11 @@ namespace QualeTor
                 for (int i = 0; i < dr.Length; i++)
                 {
                     drSub = dr[i];
-                    if (sMacth.IndexOf(drSub["URL"].ToString()) != -1)
+                    if (sMatch.IndexOf(drSub["URL"].ToString()) != -1)
                     {
-                        if (drSub["FileType"].ToString() == "*" || sMacth.EndsWith(string.Format(".{0}", drSub["FileType"])))
+                        if (drSub["FileType"].ToString() == "*" || sMatch.EndsWith(string.Format(".{0}", drSub["FileType"])))
                         {
-                            result = sMacth.Substring(sMacth.IndexOf(drSub["URL"].ToString())).Replace(drSub["URL"].ToString(), drSub["Path"].ToString()).Replace('/', Path.DirectorySeparatorChar);
+                            result = sMatch.Substring(sMatch.IndexOf(drSub["URL"].ToString())).Replace(drSub["URL"].ToString(), drSub["Path"].ToString()).Replace('/', Path.DirectorySeparatorChar);
                             rule.Action = result;
                             return rule;
                         }
@@ -420,11 +420,11 @@ namespace QualeTor
                 for (int i = 0; i < dr.Length; i++)
                 {
                     drSub = dr[i];
-                    if (sMacth.StartsWith(drSub["Path"].ToString()))
+                    if (sMatch.StartsWith(drSub["Path"].ToString()))
                     {
-                        if (drSub["FileType"].ToString() == "*" || sMacth.EndsWith(string.Format(".{0}", drSub["FileType"])))
+                        if (drSub["FileType"].ToString() == "*" || sMatch.EndsWith(string.Format(".{0}", drSub["FileType"])))
                         {
-                            result = sMacth.Replace(drSub["Path"].ToString(), drSub["URL"].ToString()).Replace(Path.DirectorySeparatorChar, '/');
+                            result = sMatch.Replace(drSub["Path"].ToString(), drSub["URL"].ToString()).Replace(Path.DirectorySeparatorChar, '/');
                             rule.Match = result;
                             return rule;
                         }

@@ -237,19 +237,19 @@ namespace QualeTor
 
         private void InitColumn()
         {
-            var index = GetServerIPColumnIndex("ServerIP");
+            var column = GetColumnByLabel("ServerIP");
 
-            if (index == null)
+            if (column == null)
             {
                 FiddlerApplication.UI.lvSessions.AddBoundColumn("ServerIP", 94, "x-hostIP");
-                index = GetServerIPColumnIndex("ServerIP");
-                var prevIndex = GetServerIPColumnIndex("Host");
-                if (index != null && prevIndex != null)
-                    index.DisplayIndex = prevIndex.DisplayIndex + 1;
+                column = GetColumnByLabel("ServerIP");
+                var hostColumn = GetColumnByLabel("Host");
+                if (column != null && hostColumn != null)
+                    column.DisplayIndex = hostColumn.DisplayIndex + 1;
             }
         }
 
-        private ColumnHeader GetServerIPColumnIndex(string label)
+        private ColumnHeader GetColumnByLabel(string label)
         {
             var cols = FiddlerApplication.UI.lvSessions.Columns;
 

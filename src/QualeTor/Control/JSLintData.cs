@@ -63,7 +63,7 @@ namespace QualeTor
         public List<string> label;
     }
 
-    internal class ClassA
+    internal class Identifier
     {
         public string name;
         public List<int> line;
@@ -99,15 +99,15 @@ namespace QualeTor
             set { member = value; }
         }
 
-        private List<ClassA> unuseds = new List<ClassA>();
-        public List<ClassA> Unuseds
+        private List<Identifier> unuseds = new List<Identifier>();
+        public List<Identifier> Unuseds
         {
             get { return unuseds; }
             set { unuseds = value; }
         }
 
-        private List<ClassA> implieds = new List<ClassA>();
-        public List<ClassA> Implieds
+        private List<Identifier> implieds = new List<Identifier>();
+        public List<Identifier> Implieds
         {
             get { return implieds; }
             set { implieds = value; }

@@ -9,7 +9,7 @@ namespace QualeTor
         private static NotifyIcon m_notifyIcon = null;
         private static ContextMenuStrip mnuNotify = new ContextMenuStrip();
         private static ToolStripMenuItem miNotifyRestore = new ToolStripMenuItem();
-        private static ToolStripMenuItem miNotifyCapturing = new ToolStripMenuItem();
+        private static ToolStripMenuItem miNotifyConfig = new ToolStripMenuItem();
         private static ToolStripSeparator toolStripMenuItem1 = new ToolStripSeparator();
         private static ToolStripMenuItem miNotifyClose = new ToolStripMenuItem();
 
@@ -22,7 +22,7 @@ namespace QualeTor
             m_notifyIcon.ContextMenuStrip = mnuNotify;
             m_notifyIcon.MouseClick += new MouseEventHandler(m_notifyIcon_MouseClick);
 
-            mnuNotify.Items.AddRange(new ToolStripItem[] { miNotifyRestore, miNotifyCapturing, toolStripMenuItem1, miNotifyClose });
+            mnuNotify.Items.AddRange(new ToolStripItem[] { miNotifyRestore, miNotifyConfig, toolStripMenuItem1, miNotifyClose });
             mnuNotify.Name = "mnuNotify";
 
             #region miNotifyRestore
@@ -33,11 +33,11 @@ namespace QualeTor
 
             #endregion
 
-            #region miNotifyCapturing
+            #region miNotifyConfig
 
-            miNotifyCapturing.Name = "miNotifyConfig";
-            miNotifyCapturing.Text = "&Config...";
-            miNotifyCapturing.Click += new EventHandler(miNotifyConfig_Click);
+            miNotifyConfig.Name = "miNotifyConfig";
+            miNotifyConfig.Text = "&Config...";
+            miNotifyConfig.Click += new EventHandler(miNotifyConfig_Click);
 
             #endregion
 

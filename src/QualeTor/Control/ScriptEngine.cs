@@ -63,18 +63,18 @@ namespace QualeTor
 
         private bool _loadJS(IVsaItems items, string jsName)
         {
-            string name1 = string.Format("QualeTor.JavaScript.{0}.js", jsName);
-            Stream stream1 = Assembly.GetExecutingAssembly().GetManifestResourceStream(name1);
-            if (stream1 == null)
+            string resourceName = string.Format("QualeTor.JavaScript.{0}.js", jsName);
+            Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
+            if (stream == null)
             {
                 MessageBox.Show(string.Format("Can't find script resource in: {0}", Assembly.GetExecutingAssembly().CodeBase), "Formatter Failure");
                 return false;
             }
-            StreamReader modules = new StreamReader(stream1);
-            string sScript = modules.ReadToEnd();
-            modules.Close();
-            IVsaCodeItem codeitem1 = (IVsaCodeItem)items.CreateItem(jsName, VsaItemType.Code, 0);
-            codeitem1.SourceText = sScript;
+            StreamReader reader = new StreamReader(stream);
+            string sScript = reader.ReadToEnd();
+            reader.Close();
+            IVsaCodeItem codeItem = (IVsaCodeItem)items.CreateItem(jsName, VsaItemType.Code, 0);
+            codeItem.SourceText = sScript;
             return true;
         }
 
