@@ -141,11 +141,10 @@ namespace QualeTor
 
         private GridHitInfo getDetailHitInfo(GridView detailGrid, Point p)
         {
-            GridView view = detailGrid as GridView;
             GridHitInfo info = null;
-            if (view != null)
+            if (detailGrid != null)
             {
-                info = view.CalcHitInfo(p);
+                info = detailGrid.CalcHitInfo(p);
                 if (info.RowHandle < 0)
                     return null;
             }
@@ -163,15 +162,15 @@ namespace QualeTor
             int level = 0;
             if (type == DDType.DDHost)
             {
-                level = 1;
+                level = (int)LevelRelationType.OverrideHost;
             }
             else if (type == DDType.DDRule)
             {
-                level = 0;
+                level = (int)LevelRelationType.ResponseRule;
             }
             else if (type == DDType.DDExten)
             {
-                level = 2;
+                level = (int)LevelRelationType.Extension;
             }
 
             if (info.RowHandle >= 0)
@@ -513,7 +512,7 @@ namespace QualeTor
                 m_ds.Tables["ResponseRule"].Rows.Add(ruleRow);
 
                 ruleView.RefreshData();
-                projectView.ExpandMasterRow(iHandle, 0);
+                projectView.ExpandMasterRow(iHandle, (int)LevelRelationType.ResponseRule);
                 return true;
             }
             catch (Exception ex)
@@ -547,7 +546,7 @@ namespace QualeTor
 
                 if (this.gridControl1.FocusedView.Name == this.extenView.Name)
                 {
-                    iType = 2;
+                    iType = (int)LevelRelationType.Extension;
                     dt = m_ds.Tables["Extension"];
                     foreach (Fiddler.Session oSession in oSessions)
                     {
@@ -570,7 +569,7 @@ namespace QualeTor
                 }
                 else
                 {
-                    iType = 0;
+                    iType = (int)LevelRelationType.ResponseRule;
                     dt = m_ds.Tables["ResponseRule"];
                     foreach (Fiddler.Session oSession in oSessions)
                     {

@@ -358,7 +358,7 @@ namespace QualeTor
         {
             GridView view = m_GridControl.FocusedView as GridView;
             int nDetailLevel = (int)type;
-            if (nDetailLevel != 3)
+            if (type != LevelRelationType.Project)
             {
                 if (view.DetailLevel == 0)
                 {
@@ -439,13 +439,11 @@ namespace QualeTor
             DataTable destTable = destRow.Table;
             if (srcTable == destTable && srcRow[refKey].ToString() == destRow[refKey].ToString())
             {
-                GridView view = m_GridControl.FocusedView as GridView;
                 string strField = "Order";
                 bool change = NeedChangedEvent;
                 NeedChangedEvent = false;
                 object oTemp = srcRow[strField];
-                object oTemp2 = destRow[strField];
-                srcRow[strField] = oTemp2;
+                srcRow[strField] = destRow[strField];
                 destRow[strField] = oTemp;
                 NeedChangedEvent = change;
             }
@@ -468,7 +466,6 @@ namespace QualeTor
                         for (int i = 0; i < m_CopyList.Count; i++)
                         {
                             sourceRow = m_CopyList[i] as DataRow;
-                            DataRow newRow = dtPaste.NewRow();
                             if (m_CopyTableName == LevelRelationType.Project.ToString())
                             {
                                 CopyProject(sourceRow);
@@ -617,7 +614,7 @@ namespace QualeTor
             if (rowHandle >= 0)
             {
                 GridView v = m_GridControl.MainView as GridView;
-                CopyProject(v.GetDataRow(rowHandle) as DataRow);
+                CopyProject(v.GetDataRow(rowHandle));
             }
         }
 
