@@ -37,7 +37,7 @@ namespace QualeTor
             this.Host_Order = new DevExpress.XtraGrid.Columns.GridColumn();
             this.extenView = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.gcEXEnabled = new DevExpress.XtraGrid.Columns.GridColumn();
-            this.gcExMacth = new DevExpress.XtraGrid.Columns.GridColumn();
+            this.gcExMatch = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gcExAction = new DevExpress.XtraGrid.Columns.GridColumn();
             this.projectView = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.Project_Enabled = new DevExpress.XtraGrid.Columns.GridColumn();
@@ -296,7 +296,7 @@ namespace QualeTor
             // 
             this.extenView.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this.gcEXEnabled,
-            this.gcExMacth,
+            this.gcExMatch,
             this.gcExAction});
             this.extenView.FocusRectStyle = DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle.None;
             this.extenView.GridControl = this.gridControl1;
@@ -327,15 +327,15 @@ namespace QualeTor
             this.gcEXEnabled.VisibleIndex = 0;
             this.gcEXEnabled.Width = 55;
             // 
-            // gcExMacth
+            // gcExMatch
             // 
-            this.gcExMacth.Caption = "Match";
-            this.gcExMacth.FieldName = "Match";
-            this.gcExMacth.Name = "gcExMacth";
-            this.gcExMacth.OptionsColumn.AllowEdit = false;
-            this.gcExMacth.OptionsColumn.AllowFocus = false;
-            this.gcExMacth.Visible = true;
-            this.gcExMacth.VisibleIndex = 1;
+            this.gcExMatch.Caption = "Match";
+            this.gcExMatch.FieldName = "Match";
+            this.gcExMatch.Name = "gcExMatch";
+            this.gcExMatch.OptionsColumn.AllowEdit = false;
+            this.gcExMatch.OptionsColumn.AllowFocus = false;
+            this.gcExMatch.Visible = true;
+            this.gcExMatch.VisibleIndex = 1;
             // 
             // gcExAction
             // 
@@ -724,7 +724,7 @@ namespace QualeTor
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit biCheckEdit;
         private DevExpress.XtraGrid.Views.Grid.GridView extenView;
         private DevExpress.XtraGrid.Columns.GridColumn gcEXEnabled;
-        private DevExpress.XtraGrid.Columns.GridColumn gcExMacth;
+        private DevExpress.XtraGrid.Columns.GridColumn gcExMatch;
         private DevExpress.XtraGrid.Columns.GridColumn gcExAction;
         private DevExpress.XtraBars.BarEditItem barEditItem1;
         private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEdit1;
